@@ -82,11 +82,8 @@ internal class InjectModule : NinjectModule
 
         Bind<CommandLineArguments>().ToMethod(_ =>
         {
-            var p = Avalonia.Application.Current;
-            var lifetime = p?.ApplicationLifetime as Avalonia.Controls.ApplicationLifetimes.IClassicDesktopStyleApplicationLifetime;
-            var arguments = lifetime?.Args;
-            var commandLineArguments = new CommandLineArguments(arguments);
-            return commandLineArguments;
+            var lifetime = Avalonia.Application.Current?.ApplicationLifetime as Avalonia.Controls.ApplicationLifetimes.IClassicDesktopStyleApplicationLifetime;
+            return new CommandLineArguments(lifetime?.Args);
         }).InSingletonScope();
         Bind<IComputeHashService>().To<ComputeHashService>().InSingletonScope();
         Bind<IGenerateProjectRevisionService>().To<GenerateProjectRevisionService>().InSingletonScope();
